@@ -1,0 +1,33 @@
+using System.Linq;
+using DistinguishedService.MCM;
+using TaleWorlds.CampaignSystem;
+using TaleWorlds.Core;
+using TaleWorlds.Localization;
+using Xunit;
+
+// The game's state and the settings are static, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace DistinguishedService.Tests
+{
+    /// <summary>
+    /// Starts each test with the default settings, a player with Leadership 100 and an empty clan
+    /// with room for two companions.
+    /// </summary>
+    public abstract class GameTest
+    {
+        protected GameTest()
+        {
+            var defaults = new Settings();
+            foreach (var property in typeof(Settings).GetProperties().Where(p => p.CanWrite)) property.SetValue(Settings.Instance, property.GetValue(defaults));
+            Hero.MainHero = NewHero();
+            Hero.MainHero.CharacterObject.SetSkillValue(DefaultSkills.Leadership, 100);
+            Clan.PlayerClan = new Clan { CompanionLimit = 2 };
+            MBInformationManager.Inquiries.Clear();
+        }
+
+        protected static Hero NewHero() => new Hero(new TextObject("Hero"), new CharacterObject { Name = new TextObject("Hero"), IsHero = true });
+
+        protected static CharacterObject Troop(int tier) => new CharacterObject { Name = new TextObject("Soldier"), Tier = tier, Level = 5 * tier + 1, UpgradeTargets = tier < 6 ? new[] { new CharacterObject() } : null };
+    }
+}
