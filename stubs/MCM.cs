@@ -9,14 +9,7 @@ namespace MCM.Abstractions.Base.Global
         private static T _instance;
 
         // The one instance of T, created when first read.
-        public static T Instance
-        {
-            get
-            {
-                if (_instance == null) _instance = new T();
-                return _instance;
-            }
-        }
+        public static T Instance => _instance ?? (_instance = new T());
 
         public abstract string Id { get; }
     }

@@ -121,10 +121,7 @@ namespace TaleWorlds.Core
         // The popups not yet answered; the player's side calls one's affirmative action with its picks.
         public static readonly Queue<MultiSelectionInquiryData> Inquiries = new Queue<MultiSelectionInquiryData>();
 
-        public static void ShowMultiSelectionInquiry(MultiSelectionInquiryData data, bool pauseGameActiveState, bool prioritize)
-        {
-            Inquiries.Enqueue(data);
-        }
+        public static void ShowMultiSelectionInquiry(MultiSelectionInquiryData data, bool pauseGameActiveState, bool prioritize) => Inquiries.Enqueue(data);
     }
 }
 
@@ -141,27 +138,13 @@ namespace TaleWorlds.CampaignSystem
         public bool IsHero { get; set; }
         public CharacterObject[] UpgradeTargets { get; set; }
 
-        public int GetSkillValue(SkillObject skill)
-        {
-            _skills.TryGetValue(skill, out int value);
-            return value;
-        }
+        public int GetSkillValue(SkillObject skill) => _skills.TryGetValue(skill, out int value) ? value : 0;
 
-        public void SetSkillValue(SkillObject skill, int value)
-        {
-            _skills[skill] = value;
-        }
+        public void SetSkillValue(SkillObject skill, int value) => _skills[skill] = value;
 
-        public int GetTraitLevel(TraitObject trait)
-        {
-            _traits.TryGetValue(trait, out int level);
-            return level;
-        }
+        public int GetTraitLevel(TraitObject trait) => _traits.TryGetValue(trait, out int level) ? level : 0;
 
-        public void SetTraitLevel(TraitObject trait, int level)
-        {
-            _traits[trait] = level;
-        }
+        public void SetTraitLevel(TraitObject trait, int level) => _traits[trait] = level;
     }
 
     // A hero keeps its skills and traits on its own CharacterObject.
@@ -187,11 +170,7 @@ namespace TaleWorlds.CampaignSystem
 
         public void SetTraitLevel(TraitObject trait, int level) => CharacterObject.SetTraitLevel(trait, level);
 
-        public int GetAttributeValue(CharacterAttribute attribute)
-        {
-            Attributes.TryGetValue(attribute, out int value);
-            return value;
-        }
+        public int GetAttributeValue(CharacterAttribute attribute) => Attributes.TryGetValue(attribute, out int value) ? value : 0;
     }
 
     public class Clan
@@ -218,10 +197,7 @@ namespace TaleWorlds.CampaignSystem.Actions
 {
     public static class AddCompanionAction
     {
-        public static void Apply(Clan clan, Hero hero)
-        {
-            clan.Companions.Add(hero);
-        }
+        public static void Apply(Clan clan, Hero hero) => clan.Companions.Add(hero);
     }
 }
 
@@ -255,15 +231,9 @@ namespace TaleWorlds.CampaignSystem.CharacterDevelopment
 
         public int UnspentAttributePoints { get; set; }
 
-        public void ChangeSkillLevel(SkillObject skill, int change)
-        {
-            _hero.CharacterObject.SetSkillValue(skill, _hero.GetSkillValue(skill) + change);
-        }
+        public void ChangeSkillLevel(SkillObject skill, int change) => _hero.CharacterObject.SetSkillValue(skill, _hero.GetSkillValue(skill) + change);
 
-        public void AddAttribute(CharacterAttribute attribute, int changeAmount, bool checkUnspentPoints)
-        {
-            _hero.Attributes[attribute] = _hero.GetAttributeValue(attribute) + changeAmount;
-        }
+        public void AddAttribute(CharacterAttribute attribute, int changeAmount, bool checkUnspentPoints) => _hero.Attributes[attribute] = _hero.GetAttributeValue(attribute) + changeAmount;
     }
 }
 

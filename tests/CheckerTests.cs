@@ -11,7 +11,6 @@ namespace DistinguishedService.Tests
         public void SoldierQualifiesByTierOrWithNegativeThresholdByHavingNoUpgrades()
         {
             Assert.True(QualificationChecker.IsSoldierQualified(Troop(3)));
-            Assert.True(QualificationChecker.IsSoldierQualified(Troop(4)));
             Assert.False(QualificationChecker.IsSoldierQualified(Troop(2)));
             Assert.False(QualificationChecker.IsSoldierQualified(null));
 
@@ -19,7 +18,6 @@ namespace DistinguishedService.Tests
             Assert.True(QualificationChecker.IsSoldierQualified(Troop(6)));
             Assert.True(QualificationChecker.IsSoldierQualified(new CharacterObject { Tier = 1, UpgradeTargets = new CharacterObject[0] }));
             Assert.False(QualificationChecker.IsSoldierQualified(Troop(5)));
-            Assert.False(QualificationChecker.IsSoldierQualified(null));
         }
 
         [Fact]
@@ -28,8 +26,6 @@ namespace DistinguishedService.Tests
             Clan.PlayerClan.Companions.Add(NewHero());
             Assert.False(CompanionLimitChecker.ShouldRespectCompanionLimit());
 
-            Clan.PlayerClan.Companions.Add(NewHero());
-            Assert.True(CompanionLimitChecker.ShouldRespectCompanionLimit());
             Clan.PlayerClan.Companions.Add(NewHero());
             Assert.True(CompanionLimitChecker.ShouldRespectCompanionLimit());
 

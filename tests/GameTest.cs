@@ -2,7 +2,6 @@ using System.Linq;
 using DistinguishedService.MCM;
 using TaleWorlds.CampaignSystem;
 using TaleWorlds.Core;
-using TaleWorlds.Localization;
 using Xunit;
 
 // The game's state and the settings are static, so tests run one at a time.
@@ -10,10 +9,7 @@ using Xunit;
 
 namespace DistinguishedService.Tests
 {
-    /// <summary>
-    /// Starts each test with the default settings, a player with Leadership 100 and an empty clan
-    /// with room for two companions.
-    /// </summary>
+    // Default settings, a player with Leadership 100 and an empty clan with room for two.
     public abstract class GameTest
     {
         protected GameTest()
@@ -26,8 +22,8 @@ namespace DistinguishedService.Tests
             MBInformationManager.Inquiries.Clear();
         }
 
-        protected static Hero NewHero() => new Hero(new TextObject("Hero"), new CharacterObject { Name = new TextObject("Hero"), IsHero = true });
+        protected static Hero NewHero() => new Hero(null, new CharacterObject { IsHero = true });
 
-        protected static CharacterObject Troop(int tier) => new CharacterObject { Name = new TextObject("Soldier"), Tier = tier, Level = 5 * tier + 1, UpgradeTargets = tier < 6 ? new[] { new CharacterObject() } : null };
+        protected static CharacterObject Troop(int tier) => new CharacterObject { Tier = tier, UpgradeTargets = tier < 6 ? new[] { new CharacterObject() } : null };
     }
 }

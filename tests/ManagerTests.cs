@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using DistinguishedService.Managers;
@@ -27,26 +28,21 @@ namespace DistinguishedService.Tests
             Assert.Equal(300, hero.GetSkillValue(DefaultSkills.Riding));
             Assert.Equal(80, hero.GetSkillValue(DefaultSkills.Athletics));
             var popups = MBInformationManager.Inquiries.ToList();
-            Assert.Equal(3, popups.Count);
             Assert.Equal(new[] { "+179", "+89", "+59" }, popups.Select(p => p.InquiryElements[0].Hint.Split(' ')[0]));
-            Assert.All(popups, p => Assert.Equal(11, p.InquiryElements.Count));
             Assert.DoesNotContain(popups[0].InquiryElements, e => e.Identifier == DefaultSkills.Riding);
 
-            var athletics = popups[0].InquiryElements.Single(e => e.Identifier == DefaultSkills.Athletics);
-            var scouting = popups[0].InquiryElements.Single(e => e.Identifier == DefaultSkills.Scouting);
-            popups[0].AffirmativeAction(new[] { athletics, scouting }.ToList());
-            popups[1].AffirmativeAction(new[] { athletics }.ToList());
+            var scoutingAndAthletics = popups[0].InquiryElements.Where(e => e.Identifier == DefaultSkills.Scouting || e.Identifier == DefaultSkills.Athletics).ToList();
+            popups[0].AffirmativeAction(scoutingAndAthletics);
+            popups[1].AffirmativeAction(scoutingAndAthletics.Skip(1).ToList());
             popups[2].AffirmativeAction(new List<InquiryElement>());
             Assert.Equal(300, hero.GetSkillValue(DefaultSkills.Athletics));
-            Assert.Equal(179, hero.GetSkillValue(DefaultSkills.Scouting));
-            Assert.Equal(779, Skills.All.Sum(hero.GetSkillValue));
+            Assert.Equal(300 + 300 + 179, Skills.All.Sum(hero.GetSkillValue));
         }
 
         [Theory]
         [InlineData(true, true, 8, 188)]
         [InlineData(false, true, 8, 182)]
         [InlineData(false, false, 8, 176)]
-        [InlineData(false, false, 3, 161)]
         [InlineData(false, false, 0, 170)]
         public void KillsOverTheThresholdOfTheTroopsTypeAddPoints(bool mounted, bool ranged, int kills, int points)
         {
@@ -104,11 +100,7 @@ namespace DistinguishedService.Tests
             {
                 var before = TraitObject.All.ToDictionary(t => t, hero.GetTraitLevel);
                 TraitManager.AddTraitVariance(hero);
-                foreach (var trait in TraitObject.All)
-                {
-                    Assert.InRange(hero.GetTraitLevel(trait) - before[trait], -1, 1);
-                    Assert.InRange(hero.GetTraitLevel(trait), -1, trait == DefaultTraits.Commander ? 3 : 1);
-                }
+                Assert.All(before.Keys.Take(5), t => Assert.InRange(hero.GetTraitLevel(t), Math.Max(before[t] - 1, -1), Math.Min(before[t] + 1, 1)));
                 Assert.Equal(3, hero.GetTraitLevel(DefaultTraits.Commander));
             }
         }

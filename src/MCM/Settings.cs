@@ -3,10 +3,7 @@ using MCM.Abstractions.Base.Global;
 
 namespace DistinguishedService.MCM
 {
-    /// <summary>
-    /// The mod's options, shown in the options menu; the property names are the ones the checkers
-    /// and managers read.
-    /// </summary>
+    // The mod's options, shown in the options menu.
     public class Settings : AttributeGlobalSettings<Settings>
     {
         public override string Id => "DistinguishedService";
@@ -45,7 +42,7 @@ namespace DistinguishedService.MCM
 
         [SettingPropertyBool("随机选择技能", HintText = "不弹窗，随机分配技能点。")]
         [SettingPropertyGroup("技能")]
-        public bool select_skills_randomly { get; set; } = false;
+        public bool select_skills_randomly { get; set; }
 
         [SettingPropertyInteger("技能轮数", 0, 10, HintText = "第 N 轮获得总点数的 1/N。")]
         [SettingPropertyGroup("技能")]
