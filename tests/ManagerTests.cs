@@ -100,7 +100,7 @@ namespace DistinguishedService.Tests
             {
                 var before = TraitObject.All.ToDictionary(t => t, hero.GetTraitLevel);
                 TraitManager.AddTraitVariance(hero);
-                Assert.All(before.Keys.Take(5), t => Assert.InRange(hero.GetTraitLevel(t), Math.Max(before[t] - 1, -1), Math.Min(before[t] + 1, 1)));
+                Assert.All(before.Keys.Where(t => t != DefaultTraits.Commander), t => Assert.InRange(hero.GetTraitLevel(t), Math.Max(before[t] - 1, -1), Math.Min(before[t] + 1, 1)));
                 Assert.Equal(3, hero.GetTraitLevel(DefaultTraits.Commander));
             }
         }
