@@ -2,6 +2,7 @@
 // the mod, its tests and its example call, holding plain values so that the mod's code can run.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using TaleWorlds.CampaignSystem.CharacterDevelopment;
 using TaleWorlds.Core;
 using TaleWorlds.Localization;
@@ -241,12 +242,12 @@ namespace TaleWorlds.CampaignSystem.Extensions
 {
     public static class Skills
     {
-        public static readonly SkillObject[] All = { DefaultSkills.Scouting, DefaultSkills.Crafting, DefaultSkills.Athletics, DefaultSkills.Riding, DefaultSkills.Tactics, DefaultSkills.Roguery, DefaultSkills.Charm, DefaultSkills.Leadership, DefaultSkills.Trade, DefaultSkills.Steward, DefaultSkills.Medicine, DefaultSkills.Engineering };
+        public static readonly SkillObject[] All = typeof(DefaultSkills).GetFields().Select(f => (SkillObject)f.GetValue(null)).ToArray();
     }
 
     public static class Attributes
     {
-        public static readonly CharacterAttribute[] All = { DefaultCharacterAttributes.Vigor, DefaultCharacterAttributes.Control, DefaultCharacterAttributes.Endurance, DefaultCharacterAttributes.Cunning, DefaultCharacterAttributes.Social, DefaultCharacterAttributes.Intelligence };
+        public static readonly CharacterAttribute[] All = typeof(DefaultCharacterAttributes).GetFields().Select(f => (CharacterAttribute)f.GetValue(null)).ToArray();
     }
 }
 
