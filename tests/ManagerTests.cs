@@ -103,6 +103,15 @@ namespace DistinguishedService.Tests
                 Assert.All(before.Keys.Where(t => t != DefaultTraits.Commander), t => Assert.InRange(hero.GetTraitLevel(t), Math.Max(before[t] - 1, -1), Math.Min(before[t] + 1, 1)));
                 Assert.Equal(3, hero.GetTraitLevel(DefaultTraits.Commander));
             }
+
+            // 2 and -2 move only toward 0, each on one roll in ten.
+            Assert.InRange(Enumerable.Range(0, 1000).Count(_ =>
+            {
+                hero.SetTraitLevel(DefaultTraits.Valor, 2);
+                hero.SetTraitLevel(DefaultTraits.Generosity, -2);
+                TraitManager.AddTraitVariance(hero);
+                return hero.GetTraitLevel(DefaultTraits.Valor) != 2 || hero.GetTraitLevel(DefaultTraits.Generosity) != -2;
+            }), 130, 250);
         }
     }
 }
